@@ -5,16 +5,13 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Media3D;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using System.Windows.Media.Imaging;
 using System.IO;
-using System.Windows.Ink;
 
 namespace EffectLibrary
 {
@@ -1032,10 +1029,7 @@ namespace EffectLibrary
             }
             else
             {
-                // The division is done in Int32, so the step is truncated before it becomes a
-                // double. Rang 1000 with num 100 gives 20, but num 300 gives 6, so the points then
-                // run only from -1000 to 794.
-                double cell = (rang - (-rang)) / num;
+                double cell = (double)(rang - (-rang)) / num;
                 for (int i = 0; i < num; i++)
                 {
                     // The points are evenly spaced from -rang upward and never reach rang. With
@@ -1074,8 +1068,7 @@ namespace EffectLibrary
             {
                 this.fChartSource.pChartDataItems.Add(new ChartDataItem());
             }
-            // Truncated Int32 division as in GetChartData: 2000 / 300 gives 6.
-            double cell = (rang - (-rang)) / num;
+            double cell = (double)(rang - (-rang)) / num;
             double key = 1;
             double vv = step;
             // Stopping first lets Start apply ms as the new interval before the timer runs again.
@@ -1124,8 +1117,7 @@ namespace EffectLibrary
             {
                 this.fChartSource.pChartDataItems.Add(new ChartDataItem());
             }
-            // Truncated Int32 division as in GetChartData: 2000 / 300 gives 6.
-            double cell = (rang - (-rang)) / num;
+            double cell = (double)(rang - (-rang)) / num;
             double key = 1;
             double vv = step;
             this.Stop();

@@ -5,15 +5,15 @@ using System.Windows.Media.Animation;
 namespace Evbezo.Timeline
 {
     /// <summary>
-    /// Shared timing settings copied onto an Entityx animation by SetArgument; durations are in
-    /// milliseconds but the begin delay is in seconds.
+    /// Shared timing settings copied onto an Entityx animation by SetArgument; durations and the
+    /// begin delay are in milliseconds.
     /// </summary>
     public struct TlArgument
     {
         public TlArgument(double durationv, double repeat = 1, bool rever = false, IEasingFunction fun = null, double bgtime = 0, CartoonType ct = CartoonType.None)
         {
             autoReverse = rever;
-            beginTime = TimeSpan.FromSeconds(bgtime);
+            beginTime = TimeSpan.FromMilliseconds(bgtime);
             // A duration of zero falls back to 500 ms, so passing 0 never yields an instant
             // animation.
             duration = new Duration(TimeSpan.FromMilliseconds(durationv == 0 ? 500 : durationv));

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Windows;
 
-namespace Evbezo.Timeline
+namespace EffectLibrary
 {
     public class MatrixHelp:DependencyObject
     {
@@ -264,9 +264,15 @@ namespace Evbezo.Timeline
         }
 
 
+        /// <summary>
+        /// m1 times the inverse of m2, as a new instance; a matrix with no inverse throws
+        /// InvalidOperationException.
+        /// </summary>
         public static MatrixHelp operator /(MatrixHelp m1, MatrixHelp m2)
         {
-            MatrixHelp m = null;
+            Matrix3D inverse = m2;
+            inverse.Invert();
+            MatrixHelp m = m1 * (MatrixHelp)inverse;
             return m;
         }
 
