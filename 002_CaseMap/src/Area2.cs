@@ -71,6 +71,9 @@ namespace CaseMap
         /// </summary>
         Grid PackageContent(FrameworkElement fe)
         {
+            // The buttons, and a page loaded before, still sit in the previous wrapper; an element
+            // with a parent can't be added again.
+            x.Independent(); x2.Independent(); x3.Independent(); fe.Independent();
             Grid g = new Grid();
             g.RowDefinitions.Add(new RowDefinition() { Height=new GridLength (15)});
             g.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1,GridUnitType.Star) });

@@ -106,11 +106,9 @@ namespace CaseMap
                 else if (area == Layout.Current.under2) a=undermodel2;
                 return a;
             }//尽可能不要使用此函数
-            // content is ignored on purpose in this setter, and so is under2, so contentmodel and
-            // undermodel2 can never be set through Navigate.
             private set
             {
-                if (area == Layout.Current.content) { }
+                if (area == Layout.Current.content) contentmodel=value;
                 else if (area == Layout.Current.content2) content2model=value;
                 else if (area == Layout.Current.tabpanel) tabpanelmodel=value;
                 else if (area == Layout.Current.layoutroot) layoutrootmodel=value;
@@ -124,7 +122,7 @@ namespace CaseMap
                 else if (area == Layout.Current.title) titlemodel=value;
                 else if (area == Layout.Current.under) undermodel=value;
                 else if (area == Layout.Current.userarea) userareamodel=value;
-                
+                else if (area == Layout.Current.under2) undermodel2=value;
             }//尽可能不要使用此函数
         }
         public void Initialize(UserControl container, Brushs background=Brushs.Cyan)

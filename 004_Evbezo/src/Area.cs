@@ -12,6 +12,41 @@ namespace Evbezo
     /// </summary>
     public class Area : Grid
     {
+        public Area()
+        {
+        }
+        /// <summary>
+        /// Area of a fixed length: the Height of a row (Vertical) or the Width of a column
+        /// (Horizontal), which AddRow and AddColum read.
+        /// </summary>
+        public Area(double length, Orientation orientation)
+        {
+            Orientation = orientation;
+            if (orientation == Orientation.Vertical) Height = length;
+            else Width = length;
+        }
+        /// <summary>
+        /// The child at index, as an Area.
+        /// </summary>
+        public Area this[int index]
+        {
+            get { return Children[index] as Area; }
+        }
+        /// <summary>
+        /// Shows fe alone in this area, with vm as its DataContext when one is given.
+        /// </summary>
+        public virtual void LoadContentToClearLayer(FrameworkElement fe, object vm = null)
+        {
+            if (vm != null) fe.DataContext = vm;
+            AddOne(fe);
+        }
+        /// <summary>
+        /// Lays fe over all cells, on top of what the area holds.
+        /// </summary>
+        public void LoadContentToFormerLayer(FrameworkElement fe)
+        {
+            AddTo(fe);
+        }
         /// <summary>
         /// позиционирование панели
         /// </summary>
