@@ -780,9 +780,9 @@ namespace EffectLibrary
             EasingFunctionBase efb = null)
         {
             // The tuple follows the order the overloads with per-entry targets expect: name,
-            // start, end, duration, delay, easing, target. Object here and dynamic there are the
-            // same type to the runtime.
-            return Tuple.Create(fe, start, end, duration, begintime, efb, target);
+            // start, end, duration, delay, easing, target. The type arguments are given, since the
+            // dynamic values would otherwise make a tuple of their own types, which doesn't convert.
+            return Tuple.Create<String, Object, Object, Double, Double, EasingFunctionBase, FrameworkElement>(fe, start, end, duration, begintime, efb, target);
         }
 
         /// <summary>
@@ -802,7 +802,7 @@ namespace EffectLibrary
         {
             // Same order without the target, for overloads that take it separately. It fits
             // pAnimateParamMiddle.
-            return Tuple.Create(fe, start, end, duration, begintime, efb);
+            return Tuple.Create<String, Object, Object, Double, Double, EasingFunctionBase>(fe, start, end, duration, begintime, efb);
         }
 
         /// <summary>
@@ -822,7 +822,7 @@ namespace EffectLibrary
         {
             // Order for the By overloads: name, delta, duration, delay, easing. bgtime has no
             // default here. It fits pAnimateParamSmall.
-            return Tuple.Create(fe, by, duration, bgtime,efb);
+            return Tuple.Create<String, Object, Double, Double, EasingFunctionBase>(fe, by, duration, bgtime,efb);
         }
 
         /// <summary>

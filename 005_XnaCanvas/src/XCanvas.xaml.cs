@@ -58,6 +58,7 @@ namespace XnaCanvas
         {
             Trigger.CurrentKey = e.Key;
             Trigger.IsKeyDown = true;
+            Trigger.KeyClickCount++;
         }
 
         private void UserControl_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
@@ -73,6 +74,7 @@ namespace XnaCanvas
         private void UserControl_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             Trigger.IsMouseLeftButtonDown = true;
+            Trigger.MouseClickCount++;
         }
 
         private void UserControl_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)

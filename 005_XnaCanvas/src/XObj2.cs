@@ -212,7 +212,7 @@ namespace XnaCanvas
                 AddVertex(p1, new Vector3(v1.X, v1.Y, 0));
                 // Each slice is its own triangle: rim point, centre, next rim point. So count = 32
                 // gives 96 vertices and 32 triangles.
-                AddVertex(Vector3.Zero);
+                this.AddVertex(Vector3.Zero);
                 AddVertex(p2, new Vector3(p2.X, p2.Y, 0));
             }
 
@@ -319,7 +319,7 @@ namespace XnaCanvas
                 Vector2 v2 = new Vector2((float)Math.Cos(a2) * bigRadius, (float)Math.Sin(a2) * smallRadius);
 
                 AddVertex(v1, new Vector3(v1.X, v1.Y, 0));
-                AddVertex(Vector3.Zero);
+                this.AddVertex(Vector3.Zero);
                 AddVertex(v2, new Vector3(v2.X, v2.Y, 0));
             }
 
@@ -350,7 +350,7 @@ namespace XnaCanvas
 
             // The centre vertex must be added after all rim vertices so that its position in the
             // list equals count, which the indices above rely on.
-            AddVertex(Vector3.Zero);
+            this.AddVertex(Vector3.Zero);
             PrimitivType = PrimitiveType.TriangleList;
             SetData();
         }
@@ -371,14 +371,14 @@ namespace XnaCanvas
 
             // A LineList needs a separate pair of vertices for each edge, so every corner appears
             // twice: 4 edges give 8 vertices.
-            AddVertex(v1);
-            AddVertex(v2);
-            AddVertex(v2);
-            AddVertex(v3);
-            AddVertex(v3);
-            AddVertex(v4);
-            AddVertex(v4);
-            AddVertex(v1);
+            this.AddVertex(v1);
+            this.AddVertex(v2);
+            this.AddVertex(v2);
+            this.AddVertex(v3);
+            this.AddVertex(v3);
+            this.AddVertex(v4);
+            this.AddVertex(v4);
+            this.AddVertex(v1);
 
             PrimitivType = PrimitiveType.LineList;
             SetData();
@@ -398,10 +398,10 @@ namespace XnaCanvas
             Vector2 v3 = new Vector2(-width / 2, -height / 2);
             Vector2 v4 = new Vector2(width / 2, -height / 2);
 
-            AddVertex(v1);
-            AddVertex(v2);
-            AddVertex(v3);
-            AddVertex(v4);
+            this.AddVertex(v1);
+            this.AddVertex(v2);
+            this.AddVertex(v3);
+            this.AddVertex(v4);
 
             // Each pair of indices is one edge, going around v1 → v2 → v3 → v4 → v1.
             AddIndex(0);
@@ -432,12 +432,12 @@ namespace XnaCanvas
 
             // Two triangles, v1-v4-v3 and v1-v3-v2, share the diagonal from v1 to v3. Both keep
             // the same winding, so both face the same way.
-            AddVertex(v1);
-            AddVertex(v4);
-            AddVertex(v3);
-            AddVertex(v1);
-            AddVertex(v3);
-            AddVertex(v2);
+            this.AddVertex(v1);
+            this.AddVertex(v4);
+            this.AddVertex(v3);
+            this.AddVertex(v1);
+            this.AddVertex(v3);
+            this.AddVertex(v2);
 
             PrimitivType = PrimitiveType.TriangleList;
             SetData();
@@ -457,10 +457,10 @@ namespace XnaCanvas
             Vector2 v3 = new Vector2(-width / 2, -height / 2);
             Vector2 v4 = new Vector2(width / 2, -height / 2);
 
-            AddVertex(v1);
-            AddVertex(v2);
-            AddVertex(v3);
-            AddVertex(v4);
+            this.AddVertex(v1);
+            this.AddVertex(v2);
+            this.AddVertex(v3);
+            this.AddVertex(v4);
 
             // These indices keep the same triangle order and winding as LoadRectangle, but they
             // reuse 4 vertices instead of 6.
@@ -495,8 +495,8 @@ namespace XnaCanvas
                 Vector2 p1 = v1 * radius;
                 Vector2 p2 = v2 * radius;
 
-                AddVertex(p1);
-                AddVertex(p2);
+                this.AddVertex(p1);
+                this.AddVertex(p2);
             }
 
             PrimitivType = PrimitiveType.LineList;
@@ -519,7 +519,7 @@ namespace XnaCanvas
                 Vector2 v1 = new Vector2((float)Math.Cos(a1), (float)Math.Sin(a1));
                 Vector2 p1 = v1 * radius;
 
-                AddVertex(p1);
+                this.AddVertex(p1);
                 
                 // The modulo closes the outline by joining the last corner back to corner 0.
                 AddIndex(i);
@@ -549,11 +549,11 @@ namespace XnaCanvas
                 Vector2 p1 = v1 * radius;
                 Vector2 p2 = v2 * radius;
 
-                AddVertex(p1);
+                this.AddVertex(p1);
                 // The centre point is repeated in every slice, so sideCount = 5 gives 15 vertices
                 // and 5 triangles.
-                AddVertex(Vector3.Zero);
-                AddVertex(p2);
+                this.AddVertex(Vector3.Zero);
+                this.AddVertex(p2);
             }
 
             PrimitivType = PrimitiveType.TriangleList;
@@ -576,7 +576,7 @@ namespace XnaCanvas
                 Vector2 v1 = new Vector2((float)Math.Cos(a1), (float)Math.Sin(a1));
                 Vector2 p1 = v1 * radius;
 
-                AddVertex(p1);
+                this.AddVertex(p1);
 
                 // Every triangle shares vertex 0. For example the step i = 0 adds the indices 2,
                 // 1, 0.
@@ -599,12 +599,12 @@ namespace XnaCanvas
             ClearBuffer();
 
             // The three pairs are a-b, b-c and c-a, so each edge is one line.
-            AddVertex(a);
-            AddVertex(b);
-            AddVertex(b);
-            AddVertex(c);
-            AddVertex(c);
-            AddVertex(a);
+            this.AddVertex(a);
+            this.AddVertex(b);
+            this.AddVertex(b);
+            this.AddVertex(c);
+            this.AddVertex(c);
+            this.AddVertex(a);
 
             PrimitivType = PrimitiveType.LineList;
             SetData();
@@ -620,9 +620,9 @@ namespace XnaCanvas
             ClearBuffer();
             PersentX = PersentB;
 
-            AddVertex(a);
-            AddVertex(b);
-            AddVertex(c);
+            this.AddVertex(a);
+            this.AddVertex(b);
+            this.AddVertex(c);
 
             // The three index pairs are the same edges as in LoadTrangleBorder, but they use only
             // the 3 vertices.
@@ -648,9 +648,9 @@ namespace XnaCanvas
 
             // The vertices are used in the order they are given, so swapping b and c reverses the
             // winding.
-            AddVertex(a);
-            AddVertex(b);
-            AddVertex(c);
+            this.AddVertex(a);
+            this.AddVertex(b);
+            this.AddVertex(c);
 
             PrimitivType = PrimitiveType.TriangleList;
             SetData();
@@ -665,8 +665,8 @@ namespace XnaCanvas
             ClearBuffer();
 
             // A single pair of vertices makes one line segment.
-            AddVertex(a);
-            AddVertex(b);
+            this.AddVertex(a);
+            this.AddVertex(b);
 
             PrimitivType = PrimitiveType.LineList;
             SetData();

@@ -1,5 +1,4 @@
 using XNA=Microsoft.Xna.Framework;
-using System.Windows.Interop;
 
 namespace XnaCanvas
 {

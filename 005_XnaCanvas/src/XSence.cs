@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Graphics;
+using GraphicsDeviceManager = System.Windows.Graphics.GraphicsDeviceManager;
 using Microsoft.Xna.Framework.Graphics;
 using System;
 using Microsoft.Xna.Framework;
