@@ -89,7 +89,7 @@ public class XnaCanvasTests
             var t = canvas.Trigger;
             t.KeyState += s => log.Add("key " + s.IsKeyDown);
             t.MouseEnterState += s => log.Add("enter " + s.IsMouseEnter);
-            t.MouseLocationState += s => log.Add("at " + s.MouseLocatoin);
+            t.MouseLocationState += s => log.Add("at " + s.MouseLocatoin.X + "," + s.MouseLocatoin.Y);
             t.MouseLeftButtonState += s => log.Add("left " + s.IsMouseLeftButtonDown);
             t.MouseRightButtonState += s => log.Add("right " + s.IsMouseRightButtonDown);
             var root = Application.Current.RootVisual;

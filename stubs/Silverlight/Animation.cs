@@ -11,10 +11,8 @@ namespace System.Windows.Media.Animation
 
     public struct RepeatBehavior
     {
-        public RepeatBehavior(double count) : this() { Count = count; HasCount = true; }
+        public RepeatBehavior(double count) : this() { Count = count; }
         public double Count { get; private set; }
-        public bool HasCount { get; private set; }
-        public override string ToString() { return HasCount ? Count + "x" : "Forever"; }
     }
 
     public interface IEasingFunction

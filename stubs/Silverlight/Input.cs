@@ -19,7 +19,6 @@ namespace System.Windows.Input
     {
         public KeyEventArgs(Key key) { Key = key; }
         public Key Key { get; private set; }
-        public bool Handled { get; set; }
     }
     public delegate void KeyEventHandler(object sender, KeyEventArgs e);
 
@@ -34,7 +33,6 @@ namespace System.Windows.Input
     public class MouseButtonEventArgs : MouseEventArgs
     {
         public MouseButtonEventArgs(Point position) : base(position) { }
-        public bool Handled { get; set; }
     }
     public delegate void MouseButtonEventHandler(object sender, MouseButtonEventArgs e);
 }

@@ -19,10 +19,6 @@ namespace System.Windows.Threading
             lock (queue) queue.Enqueue(Tuple.Create(d, state));
         }
 
-        public override void Send(SendOrPostCallback d, object state) { d(state); }
-
-        public override SynchronizationContext CreateCopy() { return this; }
-
         /// <summary>Runs what was posted before this call, then ticks the timers that are due.</summary>
         public void Pump()
         {

@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Media.Effects;
 
 namespace System.Windows
 {
@@ -48,17 +47,11 @@ namespace System.Windows
         {
             values[dp] = value;
         }
-
-        public void ClearValue(DependencyProperty dp)
-        {
-            values.Remove(dp);
-        }
     }
 
     public class RoutedEventArgs : EventArgs { }
     public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
 
-    public enum Visibility { Visible, Collapsed }
     public enum HorizontalAlignment { Left, Center, Right, Stretch }
     public enum VerticalAlignment { Top, Center, Bottom, Stretch }
     public enum FlowDirection { LeftToRight, RightToLeft }
@@ -68,7 +61,6 @@ namespace System.Windows
         public Point(double x, double y) : this() { X = x; Y = y; }
         public double X { get; set; }
         public double Y { get; set; }
-        public override string ToString() { return X + "," + Y; }
     }
 
     public struct Thickness
@@ -96,12 +88,10 @@ namespace System.Windows
     public struct FontWeight
     {
         internal int Weight;
-        public override string ToString() { return Weight.ToString(); }
     }
 
     public static class FontWeights
     {
-        public static FontWeight Normal { get { return new FontWeight { Weight = 400 }; } }
         public static FontWeight ExtraBold { get { return new FontWeight { Weight = 800 }; } }
     }
 
@@ -110,7 +100,6 @@ namespace System.Windows
         public Duration(TimeSpan timeSpan) : this() { TimeSpan = timeSpan; HasTimeSpan = true; }
         public TimeSpan TimeSpan { get; private set; }
         public bool HasTimeSpan { get; private set; }
-        public static Duration Automatic { get { return new Duration(); } }
         public override string ToString() { return HasTimeSpan ? TimeSpan.ToString() : "Automatic"; }
     }
 
@@ -139,10 +128,8 @@ namespace System.Windows
             get { return (double)GetValue(OpacityProperty); }
             set { SetValue(OpacityProperty, value); }
         }
-        public Visibility Visibility { get; set; }
         public Transform RenderTransform { get; set; }
         public Projection Projection { get; set; }
-        public Effect Effect { get; set; }
 
         public event KeyEventHandler KeyDown;
         public event KeyEventHandler KeyUp;
@@ -273,8 +260,6 @@ namespace System.Windows
         public static Application Current { get; private set; }
         public UIElement RootVisual { get; set; }
         public event StartupEventHandler Startup;
-        public event EventHandler Exit;
         public void RaiseStartup() { Startup?.Invoke(this, new StartupEventArgs()); }
-        public void RaiseExit() { Exit?.Invoke(this, EventArgs.Empty); }
     }
 }
