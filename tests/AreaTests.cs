@@ -49,10 +49,13 @@ public class AreaTests
         Assert.Null(left.Parent);
         Assert.Equal(2, cols.ColumnDefinitions.Count);
 
-        // AddOne drops the cells: the only child fills the panel, and the old ones are free again.
+        // A page loaded on a clear layer drops the cells: it fills the panel with its model, and
+        // the old children are free again.
         var only = new Border();
-        area.AddOne(only);
+        var vm = new object();
+        area.LoadContentToClearLayer(only, vm);
         Assert.Equal(new UIElement[] { only }, area.Children);
+        Assert.Same(vm, only.DataContext);
         Assert.Empty(area.RowDefinitions);
         Assert.Null(top.Parent);
 

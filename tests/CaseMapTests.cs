@@ -12,8 +12,7 @@ using Xunit;
 
 public class CaseMapTests
 {
-    // One root for the whole run, as an app has one RootVisual: Layout.Current's panel can only
-    // have one parent.
+    // One root for the whole run, as an app has one RootVisual.
     static readonly UserControl Root = new UserControl();
 
     readonly DispatcherSynchronizationContext ui = new DispatcherSynchronizationContext();
@@ -33,34 +32,6 @@ public class CaseMapTests
     static FrameworkElement PageIn(Area area) { return (FrameworkElement)Wrapper(area).Children[1]; }
 
     [Fact]
-    public void Area_fixed_lengths_and_layers()
-    {
-        var row = new Area(40, Orientation.Vertical);
-        var col = new Area(70, Orientation.Horizontal);
-        Assert.Equal(40, row.Height);
-        Assert.True(double.IsNaN(row.Width));
-        Assert.Equal(70, col.Width);
-
-        var parent = new Area();
-        parent.AddColum(col, new Area());
-        Assert.Same(col, parent[0]);
-        Assert.Equal(new[] { 70.0, -1 }, parent.ColumnDefinitions.Select(Pixels));
-
-        var page = new TextBlock();
-        var vm = new object();
-        parent.LoadContentToClearLayer(page, vm);
-        Assert.Same(page, parent.Children.Single());
-        Assert.Same(vm, page.DataContext);
-        Assert.Empty(parent.ColumnDefinitions);
-
-        parent.AddRow(new Area(10, Orientation.Vertical), new Area(), new Area());
-        var over = new Border();
-        parent.LoadContentToFormerLayer(over);
-        Assert.Same(over, parent.Children.Last());
-        Assert.Equal(3, Grid.GetRowSpan(over));
-    }
-
-    [Fact]
     public void The_six_layouts_give_their_areas_and_sizes()
     {
         var l = new Layout();
@@ -75,6 +46,7 @@ public class CaseMapTests
 
         l.BinaryUnderLayout(8, isArea2: false);
         Assert.Equal(new[] { -1, 8.0, -1 }, l.under.ColumnDefinitions.Select(Pixels));
+        Assert.Empty(l.under.RowDefinitions);
         Assert.Equal(new[] { l.leftcontent, l.secondline, l.rightcontent }, l.under.Children);
         Assert.IsNotType<Area2>(l.rightcontent);
 
@@ -114,7 +86,6 @@ public class CaseMapTests
     [Fact]
     public void Layout_sits_in_the_container_with_its_background()
     {
-        Assert.Same(Layout.Current, Layout.Current);
         Assert.Same(Layout.Current.backgrountpanel, Root.Content);
         Assert.Same(Layout.Current.backgrountpanel, Layout.Current.layoutroot.Parent);
         Assert.Equal(Colors.Cyan, ((SolidColorBrush)Layout.Current.Background).Color);
@@ -207,6 +178,10 @@ public class CaseMapTests
         var about = mm.GetView("Pages", "About");
         Assert.Same(about, navigate.Children.Single());
         Assert.Null(mm.GetView("Pages", "Home"));
+        // The cached page moves on to another plain area.
+        Map.Current.Navigate("Pages", "About", Layout.Current.title);
+        Assert.Same(about, Layout.Current.title.Children.Single());
+        Assert.Empty(navigate.Children);
 
         mm.RemovePage("Pages", "About");
         Assert.Null(mm.GetView("Pages", "About"));
@@ -228,17 +203,22 @@ public class CaseMapTests
     }
 
     [Fact]
-    public void ReLoad_rebuilds_the_base_layout_and_forgets_the_pages()
+    public void ReLoad_rebuilds_the_base_layout_forgets_the_pages_and_navigates_its_tuples()
     {
         var mm = Map.Current.MudelMangage;
         mm.ConfigXaps("Pages");
         Map.Current.Navigate("Pages", "About", Layout.Current.navigate);
         ui.Pump();
-        Map.Current.ReLoad(Root);
-        Assert.Equal(3, Layout.Current.layoutroot.Children.Count);
+        var root = Layout.Current.layoutroot;
+        var vm = new { Title = "Back" };
+        Map.Current.ReLoad(Root, Map.Navh("Pages", "Home", root, vm));
+        Assert.Equal(3, root.Children.Count);
         Assert.Empty(Layout.Current.under.Children);
         Assert.Null(mm.GetView("Pages", "About"));
-        mm.ConfigXaps("Pages");
+
+        ui.Pump();
+        Assert.Equal("Pages.Home", root.Children.Single().GetType().FullName);
+        Assert.Same(vm, Map.Current[root]);
     }
 
     [Fact]
@@ -252,11 +232,13 @@ public class CaseMapTests
             got = id + ":" + msg;
             Assert.Equal(Colors.Red, ((SolidColorBrush)Layout.Current.Background).Color);
         };
+        var other = new UserControl();
         Map.Current.JumpTo += h;
-        Map.Current.Jump(Root, "home", "hello", Brushs.Red);
+        Map.Current.Jump(other, "home", "hello", Brushs.Red);
         Map.Current.JumpTo -= h;
         Assert.Same(Map.Current, sender);
         Assert.Equal("home:hello", got);
-        Assert.Same(Layout.Current.backgrountpanel, Root.Content);
+        Assert.Same(Layout.Current.backgrountpanel, other.Content);
+        Assert.Null(Root.Content);
     }
 }

@@ -17,9 +17,10 @@ namespace CaseMap
         {
             get { return container; }
             // Setting the container makes backgrountpanel its only content, replacing whatever it
-            // showed before.
+            // showed before; a previous container gives the panel up first.
             set
             {
+                if (container != null && container != value) container.Content = null;
                 container = value;
                 container.Content = backgrountpanel;
             }

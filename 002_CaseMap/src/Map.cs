@@ -144,14 +144,17 @@ namespace CaseMap
             return Tople.C(xap, page, area, vm);
         }
         /// <summary>
-        /// Rebuilds only the base layout and resets the page manager; the model slots are not
-        /// cleared here.
+        /// Rebuilds only the base layout and resets the page manager, keeping its registered
+        /// packages, which load again; the model slots are not cleared here.
         /// </summary>
         public void ReLoad(UserControl container, params Tople<string, string, Area, object>[] nvps)
         {
             Layout.Current.Container = container;
             Layout.Current.BaseLayout();
+            var xaps = new string[mm.bags.Count];
+            mm.bags.Keys.CopyTo(xaps, 0);
             mm.Reset();
+            mm.ConfigXaps(xaps);
             foreach (var x in nvps) Navigate(x.Item1, x.Item2, x.Item3, x.Item4);
         }
         private void ClearModel()

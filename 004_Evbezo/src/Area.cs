@@ -38,6 +38,7 @@ namespace Evbezo
         public virtual void LoadContentToClearLayer(FrameworkElement fe, object vm = null)
         {
             if (vm != null) fe.DataContext = vm;
+            fe.Independent();
             AddOne(fe);
         }
         /// <summary>
@@ -61,6 +62,7 @@ namespace Evbezo
             Children.Clear();
             int len = ps.Length;
             RowDefinitions.Clear();
+            ColumnDefinitions.Clear();
             for (int i = 0; i < len; i++)
             {
                 // An unset (NaN) height fails the greater-than-0.1 test, so such elements, and
@@ -85,6 +87,7 @@ namespace Evbezo
             Children.Clear();
             int len = ps.Length;
             ColumnDefinitions.Clear();
+            RowDefinitions.Clear();
             for (int i = 0; i < len; i++)
             {
                 // An unset (NaN) width fails the greater-than-0.1 test, so such elements get an
