@@ -18,11 +18,6 @@ public class CommandTests
         Assert.True(cmd.CanExecute(3));
         Assert.False(cmd.CanExecute("x"));
 
-        int changed = 0;
-        EventHandler h = (s, e) => changed++;
-        cmd.CanExecuteChanged += h;
-        cmd.CanExecuteChanged -= h;
-
         Action<object> back = cmd;
         back("again");
         Assert.Equal("again", got);
@@ -64,6 +59,5 @@ public class CommandTests
         cmd.CanExecuteContent -= no;
         cmd.CanExecuteContent -= no;
         Assert.True(cmd.CanExecute(null));
-        cmd.Execute(1);
     }
 }

@@ -74,7 +74,10 @@ static class Plugin
     }
 
     /// <summary>Draws o alone into a small target cleared white, and gives the colour at its middle.</summary>
-    public static Color Middle(XObject o)
+    public static Color Middle(XObject o) { return Drawn(o)[16 * 32 + 16]; }
+
+    /// <summary>Draws o alone into a 32 x 32 target cleared white, and gives its pixels.</summary>
+    public static Color[] Drawn(XObject o)
     {
         var device = XSence.Device;
         using (var target = new RenderTarget2D(device, 32, 32))
@@ -86,7 +89,7 @@ static class Plugin
             device.SetRenderTarget(null);
             var pixels = new Color[32 * 32];
             target.GetData(pixels);
-            return pixels[16 * 32 + 16];
+            return pixels;
         }
     }
 }

@@ -46,6 +46,7 @@ public class XnaShapeTests
                 (o => o.LoadTrangle(A, B, C), 3, 0, 1, true),
                 (o => o.LoadLine(A, C), 2, 0, 1, false),
             };
+            var drawn = new Color[shapes.Length][];
             for (int i = 0; i < shapes.Length; i++)
             {
                 var (load, vertices, indices, primitives, filled) = shapes[i];
@@ -54,8 +55,13 @@ public class XnaShapeTests
                 Assert.Equal(vertices, Vertices(o).Count);
                 Assert.Equal(indices, o.IndexCount);
                 Assert.Equal(primitives, Primitives(o));
-                Assert.True(filled == (Middle(o) != Color.White), "shape " + i);
+                drawn[i] = Drawn(o);
+                Assert.True(filled == (drawn[i][16 * 32 + 16] != Color.White), "shape " + i);
             }
+            // Each outline draws, in the colour that the filled circle shows at its middle.
+            var colour = drawn[2][16 * 32 + 16];
+            for (int i = 0; i < shapes.Length; i++)
+                if (!shapes[i].Item5) Assert.True(drawn[i].Contains(colour), "outline " + i);
         });
     }
 
@@ -110,11 +116,11 @@ public class XnaShapeTests
             Assert.Equal((24, 36), (vs.Count, o.IndexCount));
             Assert.All(vs, v => Assert.Equal(1, Vector3.Dot(v.position, v.normal), 4));
 
-            load(m => m.LoadCubePrimitive(1, 2, 3, 4));
+            // A box: every corner at (±width, ±height, ±length) × size / 2, with unit normals.
+            load(m => m.LoadCubePrimitive(2, 1, 3, 4));
             Assert.Equal((24, 36), (vs.Count, o.IndexCount));
-            Assert.Equal(new Vector3(0, 0, 4), vs[0].normal);
-            Assert.Equal(new Vector3(2, 0, 0), vs[8].normal);
-            Assert.Equal(new Vector3(0, -3, 0), vs[20].normal);
+            Assert.All(vs, v => Assert.Equal(new Vector3(1, 3, 4), Vector3.Max(v.position, -v.position)));
+            Assert.All(vs, v => Assert.Equal(1, v.normal.Length(), 4));
         });
     }
 
@@ -124,7 +130,7 @@ public class XnaShapeTests
         On(() =>
         {
             var scene = new XSence();
-            var model = (XModel)scene.Add("model", new XModel());
+            var model = new XModel();
             var tri = new XObj2();
             tri.LoadTrangle(A, B, C);
             var cube = new XObj3();
@@ -134,6 +140,10 @@ public class XnaShapeTests
             model.AddParts(tri, "tri", "body");
             model.AddParts(cube, "cube", "body");
             model.AddParts(line, "line", "arm");
+            // Parts added before the model joins a scene draw in it: the model has no indices yet,
+            // so what shows is the triangle part.
+            scene.Add("model", model);
+            Assert.NotEqual(Color.White, Middle(model));
 
             Assert.Same(cube, model[1].XObj);
             Assert.Equal(new XObject[] { tri, cube }, model["body"].Select(p => p.XObj));

@@ -168,9 +168,11 @@ namespace XnaCanvas
                 stateTable[currentState]--;
             }
 
-            // Parts are presented before the model rebuilds its own buffers from their vertices.
+            // Parts are presented in the model's scene before the model rebuilds its own buffers
+            // from their vertices.
             foreach (var item in parts)
             {
+                item.XObj.xsence = xsence;
                 item.XObj.Present();
             }
             // With no indices nothing is drawn, which avoids setting empty buffers.

@@ -646,9 +646,10 @@ namespace XnaCanvas
         /// </summary>
         public void LoadCubePrimitive(float size = 1.0f,float width = 1.0f, float height = 1.0f, float length = 1.0f)
         {
-            // Face normals are scaled by width, height or length. side1 and side2 derive from the
-            // scaled vector, and AddVertex receives it unnormalised.
+            // The sides come from each face's unit normal; the corners are then scaled by width,
+            // height and length, so the faces meet in a box.
             ClearBuffer();
+            Vector3 scale = new Vector3(width, height, length) * size / 2;
 
             // A cube has six faces, each one pointing in a different direction.
             Vector3[] normals =
@@ -664,8 +665,9 @@ namespace XnaCanvas
             foreach (Vector3 normal in normals)
             {
                 // Get two vectors perpendicular to the cube face normal.
-                Vector3 side1 = new Vector3(normal.Y, normal.Z, normal.X);
-                Vector3 side2 = Vector3.Cross(normal, side1);
+                Vector3 unit = Vector3.Normalize(normal);
+                Vector3 side1 = new Vector3(unit.Y, unit.Z, unit.X);
+                Vector3 side2 = Vector3.Cross(unit, side1);
 
                 // Six indices (two triangles) per face.
                 AddIndex(vertices.Count);
@@ -677,10 +679,10 @@ namespace XnaCanvas
                 AddIndex(vertices.Count + 3);
 
                 // Four vertices per face.
-                AddVertex((normal - side1 - side2) * size / 2, normal);
-                AddVertex((normal - side1 + side2) * size / 2, normal);
-                AddVertex((normal + side1 + side2) * size / 2, normal);
-                AddVertex((normal + side1 - side2) * size / 2, normal);
+                AddVertex((unit - side1 - side2) * scale, unit);
+                AddVertex((unit - side1 + side2) * scale, unit);
+                AddVertex((unit + side1 + side2) * scale, unit);
+                AddVertex((unit + side1 - side2) * scale, unit);
             }
 
             SetData();

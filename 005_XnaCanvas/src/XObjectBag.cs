@@ -31,8 +31,8 @@ namespace XnaCanvas
             this.partName = partName;
             this.xobj2 = xobj2;
             this.num = num;
-            // The part takes the model's scene at construction, so a model whose scene changes
-            // afterwards leaves its parts on the old one.
+            // The part takes the model's scene for now; XModel.Present hands it the model's
+            // current one.
             xobj2.xsence = xm.xsence;
         }
 
