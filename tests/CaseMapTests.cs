@@ -66,6 +66,8 @@ public class CaseMapTests
         Assert.Empty(l.layoutroot.Children);
         Assert.Equal(0.5, l.layoutroot.Opacity);
         Assert.Equal(6, l.layoutroot.Margin.Top);
+        l.TabUnderLayout();
+        Assert.Same(l.under, l.layoutroot[2]);
     }
 
     [Fact]

@@ -235,6 +235,10 @@ public class EngineTests
             Assert.True(ui.PumpUntil(() => bound[0].pX != 0));
             Assert.Equal(-100 + 4 * 200.0 / 30, bound[0].pX, 9);   // step 2 from 2 to 4 cells of 6.67
             Assert.Equal(bound[29].pX + 1, bound[29].pY);
+            // A second call with fewer points takes the first one's tick handler off the timer.
+            other.RunChartData(x => x, num: 10, rang: 100, ms: 5);
+            var fewer = other.fChartSource.pChartDataItems;
+            Assert.True(ui.PumpUntil(() => fewer[0].pX != 0));
             other.Stop();
         }
     }

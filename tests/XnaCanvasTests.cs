@@ -167,6 +167,7 @@ public class XnaCanvasTests
         On(() =>
         {
             var o = new XObj2(PrimitiveType.TriangleList);
+            o.SetData();   // nothing to upload yet
             var events = new List<string>();
             // Loaded comes before the upload, so what its handler adds is drawn too.
             o.Loaded += (s, e) => { events.Add("loaded"); if (Vertices(o).Count == 2) o.AddVertex(Vector3.Zero, Vector3.UnitZ); };
@@ -198,6 +199,12 @@ public class XnaCanvasTests
             Assert.Equal((Matrix.Identity, 0, 0), (o.World, Vertices(o).Count, o.IndexCount));
             Assert.Equal(new[] { "loaded", "loaded", "unloaded" }, events);
             Assert.Equal(40, new VertexPositionNormalColor().VertexDeclaration.VertexStride);
+
+            // A shape that never sets PrimitivType draws a triangle list.
+            var bare = new Bare();
+            for (int i = 0; i < 3; i++) bare.AddVertex(Vector3.Zero, Vector3.UnitZ);
+            bare.SetData();
+            Assert.Equal(1, Primitives(bare));
         });
 
         Assert.Equal(new[] { new Vector2(1, 2), new Vector2(3, 4) }, XObject.Get2(1, 2, 3, 4));
@@ -207,5 +214,11 @@ public class XnaCanvasTests
         Assert.Throws<Exception>(() => XObject.Get2());
         Assert.Throws<Exception>(() => XObject.Get3(1, 2, 3, 4));
         Assert.Throws<Exception>(() => XObject.Get4(1, 2, 3, 4, 5, 6));
+    }
+
+    class Bare : XObject
+    {
+        public Bare() { vertices = new List<VertexPositionNormalColor>(); indices = new List<ushort>(); }
+        public override void Present() { }
     }
 }

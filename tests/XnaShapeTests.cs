@@ -50,7 +50,8 @@ public class XnaShapeTests
             for (int i = 0; i < shapes.Length; i++)
             {
                 var (load, vertices, indices, primitives, filled) = shapes[i];
-                var o = (XObj2)scene.Add("shape" + i, new XObj2());
+                // Each starts on the indexed draw path, which a plain Load method leaves.
+                var o = (XObj2)scene.Add("shape" + i, new XObj2(PrimitiveType.LineList, true));
                 load(o);
                 Assert.Equal(vertices, Vertices(o).Count);
                 Assert.Equal(indices, o.IndexCount);
@@ -71,11 +72,10 @@ public class XnaShapeTests
         On(() =>
         {
             var scene = new XSence();
-            XObj3 o = null;
+            // One XObj3 for every mesh: its buffers grow when a mesh needs more room.
+            var o = (XObj3)scene.Add("mesh", new XObj3());
             List<VertexPositionNormalColor> vs = null;
-            // One XObj3 per mesh: its buffers keep the size of the first mesh loaded.
-            int n = 0;
-            Action<Action<XObj3>> load = l => { o = (XObj3)scene.Add("mesh" + n++, new XObj3()); l(o); vs = Vertices(o); };
+            Action<Action<XObj3>> load = l => { l(o); vs = Vertices(o); };
 
             load(m => m.LoadParallelPolyhedronPrimitive(5, 1, 2));
             Assert.Equal((30, 48), (vs.Count, o.IndexCount));
@@ -96,6 +96,8 @@ public class XnaShapeTests
             Near(new Vector3(2, 3, 5), vs[2 * 4 + 3].position);
             Assert.All(vs, v => Near(Vector3.Zero, Vector3.Cross(v.normal, new Vector3(1, 1, -1))));
             Assert.Equal(Matrix.CreateTranslation(-2, -2, 0), o.World);
+            load(m => m.LoadGridPrimitive(4, 1, (x, y) => x + y));
+            Assert.All(vs, v => Near(Vector3.Zero, Vector3.Cross(v.normal, new Vector3(1, 1, -1))));
 
             load(m => m.LoadSpherePrimitive(2, 4));
             Assert.Equal((26, 144), (vs.Count, o.IndexCount));
@@ -174,6 +176,17 @@ public class XnaShapeTests
             var a = new Vector3(A, 0); var b = new Vector3(B, 0); var c = new Vector3(C, 0);
             Assert.Equal(Vector3.Cross(a - b, a - c), Vertices(model)[1].normal);
             Assert.Equal(Vector3.Zero, Vertices(tri)[1].normal);
+
+            // A strip: each index after the first two adds a triangle, and every other one runs
+            // the other way round, so the zigzag over a square faces one way.
+            var strip = new XModel(PrimitiveType.TriangleStrip);
+            var square = new XObj2();
+            square.LoadRectangleByIndex(6, 6);
+            strip.AddParts(square);
+            strip.ModelIndexSetting += m => { m.AddIndex(0); m.AddIndex(1); m.AddIndex(3); m.AddIndex(2); };
+            strip.SetData();
+            Assert.Equal(2, Primitives(strip));
+            Assert.All(Vertices(strip), v => Assert.Equal(new Vector3(0, 0, 36), v.normal));
         });
     }
 }

@@ -138,6 +138,8 @@ namespace CaseMap
             layoutroot.Opacity = opacity;
             layoutroot.Background = b ?? new SolidColorBrush(Colors.White);
             layoutroot.RemoveAll();
+            // The areas just removed are forgotten, so the next layout builds on layoutroot again.
+            under = navigate = content = null;
         }
         /// <summary>
         /// layoutroot sits inside backgrountpanel, which is the visible content of the container

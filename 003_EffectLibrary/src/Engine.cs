@@ -53,6 +53,7 @@ namespace EffectLibrary
         private Projection fProjection;//平面投影
         public ChartSource fChartSource = new ChartSource();
         private DispatcherTimer fDispatcherTimer;//调度指令
+        private EventHandler fChartTick;//图表推送
         private const Byte rcount = 3;
         private Random[] fRandoms;
         private Effect fEffect;
@@ -96,6 +97,7 @@ namespace EffectLibrary
             // instead.
             this.fStoryboard.Stop();//清空动画记录
             this.fStoryboard.Children.Clear();//清空动画图线
+            this.fStoryboard.RepeatBehavior = new RepeatBehavior(1);
             // An empty data array returns the cleared storyboard with no children.
             foreach (var i in data)
             {
@@ -164,6 +166,7 @@ namespace EffectLibrary
             // below and returns null.
             this.fStoryboard.Stop();
             this.fStoryboard.Children.Clear();
+            this.fStoryboard.RepeatBehavior = new RepeatBehavior(1);
             foreach (var i in data)
             {
                 if (i.Item2 is Double)
@@ -327,6 +330,7 @@ namespace EffectLibrary
             // other Local overloads.
             this.fStoryboard.Stop();
             this.fStoryboard.Children.Clear();
+            this.fStoryboard.RepeatBehavior = new RepeatBehavior(1);
             foreach (var i in data)
             {
                 if (i.Item2 is Double && i.Item3 is Double)
@@ -383,6 +387,7 @@ namespace EffectLibrary
             // Shared storyboard with one target and By deltas.
             this.fStoryboard.Stop();
             this.fStoryboard.Children.Clear();
+            this.fStoryboard.RepeatBehavior = new RepeatBehavior(1);
             foreach (var i in data)
             {
                 if (i.Item2 is Double)
@@ -545,8 +550,8 @@ namespace EffectLibrary
         {
             this.fStoryboard.Stop();
             this.fStoryboard.Children.Clear();
-            // RepeatBehavior stays on the shared storyboard, so later Local calls that take no
-            // iterate still repeat this many times. A count of 2.5 plays two and a half passes.
+            // Local calls that take no iterate set the count back to 1. A count of 2.5 plays two
+            // and a half passes.
             this.fStoryboard.RepeatBehavior = new RepeatBehavior(iterate);
             foreach (var i in data)
             {
@@ -1073,10 +1078,11 @@ namespace EffectLibrary
             double vv = step;
             // Stopping first lets Start apply ms as the new interval before the timer runs again.
             this.Stop();
-            // This handler goes onto the engine's single timer. Stop never removes handlers, so
-            // handlers from earlier RunChartData, GetChartDataItemsSource or Start calls still run
-            // on every tick next to this one.
-            this.Start(ms, (s, e) =>
+            // This handler goes onto the engine's single timer in place of the one from an earlier
+            // RunChartData or GetChartDataItemsSource call. Stop never removes handlers, so those
+            // from earlier Start calls still run on every tick next to this one.
+            if (null != this.fChartTick) this.fDispatcherTimer.Tick -= this.fChartTick;
+            this.Start(ms, this.fChartTick = (s, e) =>
             {
                 // vv swings between -(stepr + step) and stepr + step, and key keeps its sign until
                 // vv passes a bound. With step 1 and stepr 1 the values after each tick are 2, 1,
@@ -1121,7 +1127,8 @@ namespace EffectLibrary
             double key = 1;
             double vv = step;
             this.Stop();
-            this.Start(ms, (s, e) =>
+            if (null != this.fChartTick) this.fDispatcherTimer.Tick -= this.fChartTick;
+            this.Start(ms, this.fChartTick = (s, e) =>
             {
                 if (vv > stepr) key = -1;
                 else if (vv < -stepr) key = 1;
@@ -1397,8 +1404,6 @@ namespace EffectLibrary
                             var ty1 = new SolidColorBrush(clrs[mGetRan(true, 1).Next(0, lmt)]);
                             my2.Add(new Rectangle() { Width = wth, Height = hgt, Fill = ty1 });
                         }
-                        // This case ends with tmp at 2, so it returns 2 for a list of rectangles.
-                        tmp = 2;
                         this.pDynamicDatas = my2;
                         break;
                     case StaticDataType.随机单色椭圆:

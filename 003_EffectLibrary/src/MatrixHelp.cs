@@ -182,12 +182,11 @@ namespace EffectLibrary
 
         /// <summary>
         /// Row i maps to M(i+1)1..M(i+1)4, except row 3, which takes OffsetX, OffsetY, OffsetZ and
-        /// M44. A Matrix3D equal to default(Matrix3D) yields null.
+        /// M44.
         /// </summary>
         public static implicit operator MatrixHelp(Matrix3D m3)
         {
             MatrixHelp mh=null;
-            if (m3 != default(Matrix3D))
             {
                 mh = new MatrixHelp(){ fMatrix = new double[4, 4] };
                 mh.fMatrix[0, 0] = m3.M11;

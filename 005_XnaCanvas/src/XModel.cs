@@ -146,13 +146,16 @@ namespace XnaCanvas
         /// </summary>
         public void ResetNomal3()
         {
-            // Steps by three, so a trailing index count not divisible by three is ignored, e.g. 8
-            // indices give two triangles.
-            for (int i = 0, ci = indices.Count - 2; i < ci; i += 3)
+            // A list steps by three, so a trailing index count not divisible by three is ignored,
+            // e.g. 8 indices give two triangles; a strip steps by one.
+            bool strip = PrimitivType == XNA.Graphics.PrimitiveType.TriangleStrip;
+            for (int i = 0, ci = indices.Count - 2; i < ci; i += strip ? 1 : 3)
             {
                 var a = vertices[indices[i]].position - vertices[indices[i + 1]].position;
                 var b = vertices[indices[i]].position - vertices[indices[i + 2]].position;
                 var n = XNA.Vector3.Cross(a, b);
+                // Every other triangle of a strip runs the other way round.
+                if (strip && i % 2 == 1) n = -n;
                 vertices[indices[i]] = vertices[indices[i]].SetNormal(n);
                 vertices[indices[i + 1]] = vertices[indices[i + 1]].SetNormal(n);
                 vertices[indices[i + 2]] = vertices[indices[i + 2]].SetNormal(n);
@@ -212,7 +215,7 @@ namespace XnaCanvas
             // combined list. The handler list is cleared after firing, so it only runs on the
             // first SetData.
             OnModelIndexSetting();
-            // Normals are recomputed in triangle-list steps for both list and strip topologies.
+            // Normals are recomputed for both list and strip topologies.
             if (PrimitivType == XNA.Graphics.PrimitiveType.TriangleList || PrimitivType == XNA.Graphics.PrimitiveType.TriangleStrip)
             {
                 ResetNomal3();

@@ -22,8 +22,8 @@ namespace XnaCanvas
 
         /// <summary>
         /// Holds the draw path that Present runs, either PersentA (plain vertex buffer) or PersentB
-        /// (vertex buffer plus index buffer). The constructor sets it and most Load methods
-        /// overwrite it, so the last call decides how the object is drawn.
+        /// (vertex buffer plus index buffer). The constructor sets it and every Load method
+        /// overwrites it, so the last call decides how the object is drawn.
         /// </summary>
         private Action PersentX;
 
@@ -362,6 +362,7 @@ namespace XnaCanvas
         public void LoadRectangleBorder(float width = 1, float height = 1)
         {
             ClearBuffer();
+            PersentX = PersentA;
 
             // The rectangle is centred on the origin. For example width = 2 gives X = ±1.
             Vector2 v1 = new Vector2(width / 2, height / 2);
@@ -424,6 +425,7 @@ namespace XnaCanvas
         public void LoadRectangle(float width = 1, float height = 1)
         {
             ClearBuffer();
+            PersentX = PersentA;
 
             Vector2 v1 = new Vector2(width / 2, height / 2);
             Vector2 v2 = new Vector2(-width / 2, height / 2);
@@ -483,6 +485,7 @@ namespace XnaCanvas
         public void LoadPolygonBorder(float radius = 1, int sideCount = 5)
         {
             ClearBuffer();
+            PersentX = PersentA;
 
             for (int i = 0; i < sideCount; i++)
             {
@@ -539,6 +542,7 @@ namespace XnaCanvas
         public void LoadPolygon(float radius = 1, int sideCount = 5)
         {
             ClearBuffer();
+            PersentX = PersentA;
 
             for (int i = 0; i < sideCount; i++)
             {
@@ -597,6 +601,7 @@ namespace XnaCanvas
         public void LoadTrangleBorder(Vector2 a, Vector2 b, Vector2 c)
         {
             ClearBuffer();
+            PersentX = PersentA;
 
             // The three pairs are a-b, b-c and c-a, so each edge is one line.
             this.AddVertex(a);
@@ -645,6 +650,7 @@ namespace XnaCanvas
         public void LoadTrangle(Vector2 a, Vector2 b, Vector2 c)
         {
             ClearBuffer();
+            PersentX = PersentA;
 
             // The vertices are used in the order they are given, so swapping b and c reverses the
             // winding.
@@ -663,6 +669,7 @@ namespace XnaCanvas
         public void LoadLine(Vector2 a, Vector2 b)
         {
             ClearBuffer();
+            PersentX = PersentA;
 
             // A single pair of vertices makes one line segment.
             this.AddVertex(a);

@@ -310,7 +310,8 @@ namespace XnaCanvas
                     if (isContinuousNomal)
                     {
                         //高度变化成趋势连续比较自然，使用法向量差值求面相关性
-                        Vector3 nomal = Vector3.TransformNormal(v, transform);
+                        Vector3 nomal = Vector3.Normalize(new Vector3(func(pos.X - r, v.Y) - func(pos.X + r, v.Y),
+                            func(pos.X, v.Y - r) - func(pos.X, v.Y + r), 2 * r));
                         AddVertex(newPos, nomal);
                     }
                     else {

@@ -17,7 +17,7 @@ namespace XnaCanvas
         public BasicEffect effect;
         protected internal List<VertexPositionNormalColor> vertices;
         protected List<ushort> indices;
-        protected int primitiveCountType = 0, primitiveCount = 0;
+        protected int primitiveCountType = 3, primitiveCount = 0;
         PrimitiveType primitivTypemy;
         internal XSence xsence;
         /// <summary>
@@ -43,8 +43,8 @@ namespace XnaCanvas
             set
             {
                 primitivTypemy = value;
-                // Any other primitive type leaves the divisor from before; if none was ever set it
-                // stays 0 and SetData divides by zero.
+                // Any other primitive type leaves the divisor from before; unset, the type is
+                // TriangleList, whose divisor is 3.
                 switch (value)
                 {
                     case PrimitiveType.LineList: primitiveCountType = 2; break;
@@ -112,10 +112,11 @@ namespace XnaCanvas
             // Loaded is raised before the buffers fill, so handlers can still add vertices and
             // indices.
             OnLoaded();
-            // Buffers are sized once from the first counts; later SetData calls with more vertices
-            // or indices than that will not fit.
-            if (vbuffer == null)
+            // A buffer is made again when there are more vertices or indices than it holds, and none
+            // is made for an empty list.
+            if (vertices.Count > 0 && (vbuffer == null || vbuffer.VertexCount < vertices.Count))
             {
+                if (vbuffer != null) vbuffer.Dispose();
                 if (isDynamicIV)
                 {
                     vbuffer = new DynamicVertexBuffer(XSence.Device, typeof(VertexPositionNormalColor), vertices.Count, BufferUsage.None);
@@ -130,11 +131,12 @@ namespace XnaCanvas
                 vbuffer.SetData(vertices.ToArray());
                 // Count per primitive: for example 9 vertices as TriangleList give 3 triangles;
                 // the index count overrides this when indices exist.
-                primitiveCount = vertices.Count / primitiveCountType;
+                primitiveCount = PrimitiveCountOf(vertices.Count);
             }
 
-            if (ibuffer == null && indices.Count > 0)
+            if ((ibuffer == null || ibuffer.IndexCount < indices.Count) && indices.Count > 0)
             {
+                if (ibuffer != null) ibuffer.Dispose();
                 if (isDynamicIV)
                 {
                     ibuffer = new DynamicIndexBuffer(XSence.Device, IndexElementSize.SixteenBits, indices.Count, BufferUsage.None);
@@ -145,17 +147,27 @@ namespace XnaCanvas
                 }
                 ibuffer.SetData(indices.ToArray());
                 // Whole division drops spare indices; 7 indices as TriangleList give 2 triangles.
-                primitiveCount = indices.Count / primitiveCountType;
+                primitiveCount = PrimitiveCountOf(indices.Count);
             }
             else if (indices.Count > 0)
             {
                 ibuffer.SetData(indices.ToArray());
-                primitiveCount = indices.Count / primitiveCountType;
+                primitiveCount = PrimitiveCountOf(indices.Count);
             }
         }
         /// <summary>
-        /// Resets World and empties the lists but keeps the buffers, so their sizes stay as first
-        /// made.
+        /// A list takes primitiveCountType vertices or indices a primitive; a strip adds one for
+        /// each after the first primitiveCountType - 1.
+        /// </summary>
+        int PrimitiveCountOf(int count)
+        {
+            if (PrimitivType == PrimitiveType.LineStrip || PrimitivType == PrimitiveType.TriangleStrip)
+                return count - primitiveCountType + 1;
+            return count / primitiveCountType;
+        }
+        /// <summary>
+        /// Resets World and empties the lists but keeps the buffers, which SetData replaces only
+        /// when they are too small.
         /// </summary>
         public virtual void ClearBuffer()
         {
