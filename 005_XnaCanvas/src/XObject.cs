@@ -112,9 +112,8 @@ namespace XnaCanvas
             // Loaded is raised before the buffers fill, so handlers can still add vertices and
             // indices.
             OnLoaded();
-            // A buffer is made again when there are more vertices or indices than it holds, and none
-            // is made for an empty list.
-            if (vertices.Count > 0 && (vbuffer == null || vbuffer.VertexCount < vertices.Count))
+            // A buffer is made again when there are more vertices or indices than it holds.
+            if (vbuffer == null || vbuffer.VertexCount < vertices.Count)
             {
                 if (vbuffer != null) vbuffer.Dispose();
                 if (isDynamicIV)
