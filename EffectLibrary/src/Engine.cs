@@ -43,10 +43,10 @@ namespace EffectLibrary
         /// The instance is created on first read of pEngine. The constructor is public, so any
         /// other Engine has its own storyboard, timer and chart source.
         /// </summary>
-        private static Engine f1;
+        private static Engine fEngine;
         public static Engine pEngine//动画引擎实例属性
         {
-            get { if (null == f1) { f1 = new Engine(); } return f1; }
+            get { if (null == fEngine) { fEngine = new Engine(); } return fEngine; }
         }
 
         private Storyboard fStoryboard;//故事面板
@@ -853,7 +853,7 @@ namespace EffectLibrary
             // CenterOfRotationX and Y are fractions of the element size, so 0.5 is its centre,
             // while CenterOfRotationZ is in pixels. Rotations are in degrees, and each call
             // returns a new projection.
-            PlaneProjection tmp = new PlaneProjection()
+            return new PlaneProjection()
             {
                 CenterOfRotationX = crx,
                 CenterOfRotationY = cry,
@@ -868,7 +868,6 @@ namespace EffectLibrary
                 RotationY = ry,
                 RotationZ = rz
             };
-            return tmp;
         }
 
         /// <summary>
@@ -908,7 +907,7 @@ namespace EffectLibrary
             };
             // The projection is also kept in fProjection and replaced on every call.
             this.fProjection = tmp;
-            return this.fProjection as PlaneProjection;
+            return tmp;
         }
 
         /// <summary>
@@ -1141,13 +1140,12 @@ namespace EffectLibrary
             });
             // The binding reaches the engine's shared ChartSource by path. It follows whatever
             // collection a later RunChartData or GetChartDataItemsSource call puts there.
-            Binding tmpb = new Binding()
+            return new Binding()
             {
                 Mode = BindingMode.TwoWay,
                 Source = this.fChartSource,
                 Path = new System.Windows.PropertyPath("pChartDataItems"),
             };
-            return tmpb;
         }
 
         /// <summary>
@@ -1173,27 +1171,27 @@ namespace EffectLibrary
             }
             #endregion
             #region Defining All Clr-Properties
-            private Double f1;
+            private Double fX;
             /// <summary>
             /// Setters raise PropertyChanged even when the value is unchanged, so every chart tick
             /// notifies for every point.
             /// </summary>
             public Double pX
             {
-                get { return this.f1; }
-                set { this.f1 = value; this.OnPropertyChanged("pX"); }
+                get { return this.fX; }
+                set { this.fX = value; this.OnPropertyChanged("pX"); }
             }
-            private Double f2;
+            private Double fY;
             public Double pY
             {
-                get { return this.f2; }
-                set { this.f2 = value; this.OnPropertyChanged("pY"); }
+                get { return this.fY; }
+                set { this.fY = value; this.OnPropertyChanged("pY"); }
             }
-            private Boolean f3;
+            private Boolean fIsNormal;
             public Boolean IsNormal
             {
-                get { return this.f3; }
-                set { this.f3 = value; this.OnPropertyChanged("IsNormal"); }
+                get { return this.fIsNormal; }
+                set { this.fIsNormal = value; this.OnPropertyChanged("IsNormal"); }
             }
             #endregion
         }
@@ -1203,16 +1201,16 @@ namespace EffectLibrary
         /// </summary>
         public class ChartSource : INotifyPropertyChanged
         {
-            private ObservableCollection<ChartDataItem> f1;
+            private ObservableCollection<ChartDataItem> fChartDataItems;
             /// <summary>
             /// This stays null until RunChartData or GetChartDataItemsSource assigns it.
             /// </summary>
             public ObservableCollection<ChartDataItem> pChartDataItems
             {
-                get { return this.f1; }
+                get { return this.fChartDataItems; }
                 set
                 {
-                    this.f1 = value;
+                    this.fChartDataItems = value;
                     OnPropertyChanged("pChartDataItems");
                 }
             }

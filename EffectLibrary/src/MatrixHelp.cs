@@ -39,7 +39,7 @@ namespace EffectLibrary
         public MatrixHelp()
         {
             // Starts as all zeros, not as the unit matrix.
-            fMatrix = new double[4, 4];
+            fMatrix = new double[rlen, clen];
             pMatrix3DProjection = new Matrix3DProjection();
         }
 
@@ -89,9 +89,9 @@ namespace EffectLibrary
 
         protected void SetToZero()
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < rlen; i++)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < clen; j++)
                 {
                     fMatrix[i, j] = 0;
                 }
@@ -100,9 +100,9 @@ namespace EffectLibrary
 
         protected void SetToOnes()
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < rlen; i++)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < clen; j++)
                 {
                     fMatrix[i, j] = 1;
                 }
@@ -113,9 +113,9 @@ namespace EffectLibrary
         /// </summary>
         protected void SetToUnit()
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < rlen; i++)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < clen; j++)
                 {
                     if (i == j)
                     {
@@ -135,15 +135,14 @@ namespace EffectLibrary
         {
             // Builds the result in a fresh array, because swapping in place in a single pass would
             // overwrite entries that have not been read yet.
-            double[,] tMatrix = new double[4, 4];
-            for (int i = 0; i < 4; i++)
+            double[,] tMatrix = new double[rlen, clen];
+            for (int i = 0; i < rlen; i++)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < clen; j++)
                 {
                     tMatrix[j, i] = fMatrix[i, j];
                 }
             }
-            fMatrix = null;
             fMatrix = tMatrix;
         }
         /// <summary>
@@ -186,29 +185,26 @@ namespace EffectLibrary
         /// </summary>
         public static implicit operator MatrixHelp(Matrix3D m3)
         {
-            MatrixHelp mh=null;
-            {
-                mh = new MatrixHelp(){ fMatrix = new double[4, 4] };
-                mh.fMatrix[0, 0] = m3.M11;
-                mh.fMatrix[0, 1] = m3.M12;
-                mh.fMatrix[0, 2] = m3.M13;
-                mh.fMatrix[0, 3] = m3.M14;
+            MatrixHelp mh = new MatrixHelp();
+            mh.fMatrix[0, 0] = m3.M11;
+            mh.fMatrix[0, 1] = m3.M12;
+            mh.fMatrix[0, 2] = m3.M13;
+            mh.fMatrix[0, 3] = m3.M14;
 
-                mh.fMatrix[1, 0] = m3.M21;
-                mh.fMatrix[1, 1] = m3.M22;
-                mh.fMatrix[1, 2] = m3.M23;
-                mh.fMatrix[1, 3] = m3.M24;
+            mh.fMatrix[1, 0] = m3.M21;
+            mh.fMatrix[1, 1] = m3.M22;
+            mh.fMatrix[1, 2] = m3.M23;
+            mh.fMatrix[1, 3] = m3.M24;
 
-                mh.fMatrix[2, 0] = m3.M31;
-                mh.fMatrix[2, 1] = m3.M32;
-                mh.fMatrix[2, 2] = m3.M33;
-                mh.fMatrix[2, 3] = m3.M34;
+            mh.fMatrix[2, 0] = m3.M31;
+            mh.fMatrix[2, 1] = m3.M32;
+            mh.fMatrix[2, 2] = m3.M33;
+            mh.fMatrix[2, 3] = m3.M34;
 
-                mh.fMatrix[3, 0] = m3.OffsetX;
-                mh.fMatrix[3, 1] = m3.OffsetY;
-                mh.fMatrix[3, 2] = m3.OffsetZ;
-                mh.fMatrix[3, 3] = m3.M44;
-            }
+            mh.fMatrix[3, 0] = m3.OffsetX;
+            mh.fMatrix[3, 1] = m3.OffsetY;
+            mh.fMatrix[3, 2] = m3.OffsetZ;
+            mh.fMatrix[3, 3] = m3.M44;
 
             return mh;
         }
@@ -220,9 +216,9 @@ namespace EffectLibrary
         /// </summary>
         public static MatrixHelp operator +(MatrixHelp m1, MatrixHelp m2)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < rlen; i++)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < clen; j++)
                 {
                     m1.fMatrix[i, j] += m2.fMatrix[i, j];                    
                 }
@@ -235,9 +231,9 @@ namespace EffectLibrary
         /// </summary>
         public static MatrixHelp operator -(MatrixHelp m1, MatrixHelp m2)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < rlen; i++)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < clen; j++)
                 {
                     m1.fMatrix[i, j] -= m2.fMatrix[i, j];
                 }
@@ -252,9 +248,9 @@ namespace EffectLibrary
         public static MatrixHelp operator *(MatrixHelp m1, MatrixHelp m2)
         {
             MatrixHelp m = new MatrixHelp();
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < rlen; i++)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < clen; j++)
                 {
                     m[i,j] = m1[i,0]*m2[0,j]+m1[i,1]*m2[1,j]+m1[i,2]*m2[2,j]+m1[i,3]*m2[3,j];
                 }
@@ -271,8 +267,7 @@ namespace EffectLibrary
         {
             Matrix3D inverse = m2;
             inverse.Invert();
-            MatrixHelp m = m1 * (MatrixHelp)inverse;
-            return m;
+            return m1 * (MatrixHelp)inverse;
         }
 
         /// <summary>
@@ -309,7 +304,7 @@ namespace EffectLibrary
         public void ResetMatrix()
         {
             // Replaces the array with a fresh all-zero one rather than the unit matrix.
-            fMatrix = new double[4, 4];
+            fMatrix = new double[rlen, clen];
         }
 
         /// <summary>
@@ -419,9 +414,9 @@ namespace EffectLibrary
         public void NumberBy(double v)
         {
             // Scales all 16 entries, including [3,3], so w is multiplied as well.
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < rlen; i++)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < clen; j++)
                 {
                     fMatrix[i, j] *= v;
                 }
@@ -436,13 +431,13 @@ namespace EffectLibrary
             switch (nbt)
             {
                 case NumberByType.row:
-                    for (int j = 0; j < 4; j++)
+                    for (int j = 0; j < clen; j++)
                     {
                         this[rc, j] *= v;
                     }
                     break;
                 case NumberByType.column:
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < rlen; i++)
                     {
                         this[i, rc] *= v;
                     }
