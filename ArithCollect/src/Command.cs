@@ -4,69 +4,69 @@ using System.Windows.Input;
 
 namespace ArithCollect{
     public class Command : ICommand{
-        private Func<object, bool> dg;
+        private Func<object, bool> canExecuteContent;
         public event Func<object,bool> CanExecuteContent{
             add{
-                Func<object, bool> orginLink;
+                Func<object, bool> originLink;
                 Func<object, bool> tryLink;
-                orginLink = dg;
+                originLink = canExecuteContent;
                 do
                 {
-                    tryLink = orginLink;
+                    tryLink = originLink;
                     Func<object, bool> passLink;
                     passLink = (Func<object, bool>)Delegate.Combine(tryLink, value);
-                    // Swap in the combined list only if dg still holds the list it was built from.
-                    // If another thread changed dg in the meantime, retry with the value it now
-                    // holds so that neither subscription is lost.
-                    orginLink = System.Threading.Interlocked.CompareExchange<Func<object, bool>>(ref dg, passLink, tryLink);
-                } while (orginLink!=tryLink);
+                    // Swap in the combined list only if canExecuteContent still holds the list it
+                    // was built from. If another thread changed canExecuteContent in the meantime,
+                    // retry with the value it now holds so that neither subscription is lost.
+                    originLink = System.Threading.Interlocked.CompareExchange<Func<object, bool>>(ref canExecuteContent, passLink, tryLink);
+                } while (originLink!=tryLink);
             }
             remove{
-                Func<object, bool> orginLink;
+                Func<object, bool> originLink;
                 Func<object, bool> tryLink;
-                orginLink = dg;
+                originLink = canExecuteContent;
                 do
                 {
-                    tryLink = orginLink;
+                    tryLink = originLink;
                     Func<object, bool> passLink;
                     // Removing a handler that is not subscribed yields the same list, so the swap
                     // still succeeds and nothing changes.
                     passLink = (Func<object, bool>)Delegate.Remove(tryLink, value);
-                    orginLink = System.Threading.Interlocked.CompareExchange<Func<object, bool>>(ref dg, passLink, tryLink);
-                } while (orginLink!=tryLink);
+                    originLink = System.Threading.Interlocked.CompareExchange<Func<object, bool>>(ref canExecuteContent, passLink, tryLink);
+                } while (originLink!=tryLink);
             }
         }
         public bool CanExecute(object parameter){
             // With no predicate subscribed the command may always run. With several, only the last
             // one's result counts.
-            return (dg == null) ? true : dg(parameter);
+            return (canExecuteContent == null) ? true : canExecuteContent(parameter);
 
 
         }
-        private EventHandler dh;
+        private EventHandler canExecuteChanged;
         public event EventHandler CanExecuteChanged{
             add{
                 EventHandler sourceLink;
                 EventHandler tryLink;
-                sourceLink = dh;
+                sourceLink = canExecuteChanged;
                 do
                 {
                     tryLink = sourceLink;
                     EventHandler passLink;
-                    passLink = (EventHandler)Delegate.Combine((Delegate)tryLink, value);
-                    sourceLink = System.Threading.Interlocked.CompareExchange<EventHandler>(ref dh, passLink, tryLink);
+                    passLink = (EventHandler)Delegate.Combine(tryLink, value);
+                    sourceLink = System.Threading.Interlocked.CompareExchange<EventHandler>(ref canExecuteChanged, passLink, tryLink);
                 } while (sourceLink != tryLink);
             }
             remove{
                 EventHandler sourceLink;
                 EventHandler tryLink;
-                sourceLink = dh;
+                sourceLink = canExecuteChanged;
                 do
                 {
                     tryLink = sourceLink;
                     EventHandler passLink;
-                    passLink = (EventHandler)Delegate.Remove((Delegate)tryLink, value);
-                    sourceLink = System.Threading.Interlocked.CompareExchange<EventHandler>(ref dh, passLink, tryLink);
+                    passLink = (EventHandler)Delegate.Remove(tryLink, value);
+                    sourceLink = System.Threading.Interlocked.CompareExchange<EventHandler>(ref canExecuteChanged, passLink, tryLink);
                 } while (sourceLink != tryLink);
             }
         }
@@ -92,14 +92,12 @@ namespace ArithCollect{
         }
         public static implicit operator Command(Action e){
             // The command parameter is ignored.
-            Action<object> tri = x => e();
-            return new Command(tri);
+            return new Command(x => e());
         }
         public static implicit operator Command(EventHandler eh){
             // The handler always gets a null sender and null args, and the command parameter is
             // dropped.
-            Action<object> tri = x => eh(null, null);
-            return new Command(tri);
+            return new Command(x => eh(null, null));
         }            
     }
 }
