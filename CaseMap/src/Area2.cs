@@ -11,18 +11,18 @@ namespace CaseMap
     /// </summary>
     public class Area2:Area
     {
-        HyperlinkButton x = new HyperlinkButton() { Width=15,Height=15,Content="x" };//全屏
-        HyperlinkButton x2 = new HyperlinkButton() { Width=15,Height=15,Content="+"}; //满屏
-        HyperlinkButton x3 = new HyperlinkButton() { Width = 15, Height = 15, Content = "-" }; 
+        HyperlinkButton fullScreenButton = new HyperlinkButton() { Width=15,Height=15,Content="x" };//全屏
+        HyperlinkButton fillButton = new HyperlinkButton() { Width=15,Height=15,Content="+"}; //满屏
+        HyperlinkButton restoreButton = new HyperlinkButton() { Width = 15, Height = 15, Content = "-" }; 
         FrameworkElement fe;
         Grid g;
         public Area2()
         {
             // Handlers are attached once here, and the same three buttons are reused by every
             // wrapper PackageContent builds.
-            x.Click += new RoutedEventHandler(x_Click);
-            x2.Click += new RoutedEventHandler(x2_Click);
-            x3.Click += new RoutedEventHandler(x3_Click);//点击缩减
+            fullScreenButton.Click += new RoutedEventHandler(fullScreenButton_Click);
+            fillButton.Click += new RoutedEventHandler(fillButton_Click);
+            restoreButton.Click += new RoutedEventHandler(restoreButton_Click);//点击缩减
             
         }
 
@@ -30,7 +30,7 @@ namespace CaseMap
         /// Restore: the grid is taken off the layout root, detached from any remaining parent, then
         /// loaded back into this area.
         /// </summary>
-        void x3_Click(object sender, RoutedEventArgs e)//还原
+        void restoreButton_Click(object sender, RoutedEventArgs e)//还原
         {
             // Has no effect if the grid is not a child of the layout root, so restore also works
             // after full screen.
@@ -39,7 +39,7 @@ namespace CaseMap
             base.LoadContentToClearLayer(g);
         }
 
-        void x2_Click(object sender, RoutedEventArgs e)//满屏
+        void fillButton_Click(object sender, RoutedEventArgs e)//满屏
         {
             // Detaching first is required; Silverlight throws if an element is added while it
             // still has a parent.
@@ -51,7 +51,7 @@ namespace CaseMap
         /// <summary>
         /// Empties this area after detaching, leaving the grid with no parent in this class.
         /// </summary>
-        void x_Click(object sender, RoutedEventArgs e)//全屏
+        void fullScreenButton_Click(object sender, RoutedEventArgs e)//全屏
         {
             g.Independent();
             Children.Clear();
@@ -73,7 +73,8 @@ namespace CaseMap
         {
             // The buttons, and a page loaded before, still sit in the previous wrapper; an element
             // with a parent can't be added again.
-            x.Independent(); x2.Independent(); x3.Independent(); fe.Independent();
+            fullScreenButton.Independent(); fillButton.Independent(); restoreButton.Independent();
+            fe.Independent();
             Grid g = new Grid();
             g.RowDefinitions.Add(new RowDefinition() { Height=new GridLength (15)});
             g.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1,GridUnitType.Star) });
@@ -85,7 +86,7 @@ namespace CaseMap
                 Orientation=Orientation.Horizontal,
                 Children = 
                 {
-                    x,x2,x3
+                    fullScreenButton,fillButton,restoreButton
                 }
             }.SetRow(0));
              // Remembers the unwrapped page in the field; the parameter shadows it.

@@ -18,13 +18,13 @@ namespace  CaseMap
             this.id = id;
         }
         /// <summary>
-        /// Recoder must have run first; otherwise mb is null and this throws.
+        /// Record must have run first; otherwise mb is null and this throws.
         /// </summary>
         public void Invoke()
         {
             mb.Invoke(trigger, parameters);
         }
-        internal void Recoder(Map m,MethodBase mb,object[] p)
+        internal void Record(Map m,MethodBase mb,object[] p)
         {
             parameters = p;
             trigger = m;

@@ -205,7 +205,7 @@ namespace CaseMap
             {
                 // Records the call with its arguments so BagException.Invoke can run Navigate
                 // again later; other exceptions are not caught.
-                e.Recoder(this, GetType().GetMethod("Navigate"), new object[] { xap, page, area, vm });
+                e.Record(this, GetType().GetMethod("Navigate"), new object[] { xap, page, area, vm });
             }
         }
         public string JumpId { get; set; }

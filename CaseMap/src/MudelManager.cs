@@ -13,11 +13,11 @@ namespace CaseMap
 		internal Dictionary<string, Assembly> bags;
 		private object lockmark = new object();
 		[System.ThreadStatic]
-		internal volatile System.Collections.Generic.List<BagException> bagExceptionStore;
+		internal volatile List<BagException> bagExceptionStore;
 
 		internal MudelManager()
 		{
-			this.bagExceptionStore = new System.Collections.Generic.List<BagException>();
+			this.bagExceptionStore = new List<BagException>();
 			this.bags = new Dictionary<string, Assembly>();
 			this.pages = new List<Tople<object, string, string>>();
 		}

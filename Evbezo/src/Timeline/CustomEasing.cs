@@ -15,18 +15,18 @@ namespace Evbezo.Timeline
         public CustomEasing(Func<double, double> easeInCore)
             : base()
         {
-            f1 = easeInCore;
+            this.easeInCore = easeInCore;
         }
 
-        Func<double, double> f1 = null;
+        Func<double, double> easeInCore = null;
         /// <summary>
         /// With no function the curve is linear, returning the input unchanged.
         /// </summary>
         protected override double EaseInCore(double normalizedTime)
         {
-            if (f1 != null)
+            if (easeInCore != null)
             {
-                return f1(normalizedTime);
+                return easeInCore(normalizedTime);
             }
             return normalizedTime;     
         }

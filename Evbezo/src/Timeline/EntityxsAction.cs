@@ -24,12 +24,12 @@ namespace Evbezo.Timeline
                 return exs[idx];
             }
         }
-        public Entityx[] this[string grounp]
+        public Entityx[] this[string group]
         {
             get
             {
                 // Returns an empty array when no item has this group name.
-                return exs.Where((item) => { return item.groupName == grounp; }).ToArray();
+                return exs.Where((item) => { return item.groupName == group; }).ToArray();
             }
         }
         /// <summary>
@@ -44,7 +44,7 @@ namespace Evbezo.Timeline
         /// </summary>
         public Entityx Get(Entityx[] groupx, int groupIdx)
         {
-            return groupx.Single((x) => { return x.groupIdx == groupIdx; }); ;
+            return groupx.Single((x) => { return x.groupIdx == groupIdx; });
         }
     }
 }
