@@ -20,10 +20,10 @@ namespace XnaCanvas
         public XCanvas()
         {
             InitializeComponent();
-            Initialusercom();
+            InitializeCanvas();
         }
         public XTrigger Trigger { get; private set; }
-        void Initialusercom()
+        void InitializeCanvas()
         {
             // Keys are heard on the root visual, not on this control, so key state updates without
             // the control holding focus; if the root is not a Control, no key events arrive.
@@ -103,7 +103,7 @@ namespace XnaCanvas
         /// </summary>
         public void End()
         {
-            fSynchronizationContext.Post(sopc =>
+            fSynchronizationContext.Post(state =>
             {
                 DrawingSurface.Draw -= Drawing;
                 IsRun = false;

@@ -46,7 +46,15 @@ namespace XnaCanvas
 
 
         /// <summary>その他の設定イベント</summary>
-        public event Action<XModel> ModelIndexSetting;        protected virtual void OnModelIndexSetting()        {            if (this.ModelIndexSetting != null)            {                ModelIndexSetting(this);                ModelIndexSetting = null;            }        }
+        public event Action<XModel> ModelIndexSetting;
+        protected virtual void OnModelIndexSetting()
+        {
+            if (this.ModelIndexSetting != null)
+            {
+                ModelIndexSetting(this);
+                ModelIndexSetting = null;
+            }
+        }
 
         /// <summary>
         /// PartCount only tracks AddParts calls and always equals parts.Count.
@@ -80,7 +88,8 @@ namespace XnaCanvas
 
         public XModel(XNA.Graphics.PrimitiveType pt = XNA.Graphics.PrimitiveType.TriangleList)
         {
-            vertices = new List<VertexPositionNormalColor>();             indices = new List<ushort>();
+            vertices = new List<VertexPositionNormalColor>();
+            indices = new List<ushort>();
 
             PrimitivType = pt;
             isDynamicIV = true;
@@ -188,7 +197,7 @@ namespace XnaCanvas
                 effect.View = xsence.viewer;
                 effect.Projection = xsence.projection;
                 effect.DiffuseColor = xsence.diffuseColor.ToVector3();
-                effect.Alpha = (float)xsence.diffuseColor.A / 255f;
+                effect.Alpha = xsence.diffuseColor.A / 255f;
                 XSence.Device.SetVertexBuffer(vbuffer);
                 // drawするインデックスのバッファを設定
                 XSence.Device.Indices = ibuffer;

@@ -21,17 +21,17 @@ namespace XnaCanvas
     {
 
         /// <summary>
-        /// Holds the draw path that Present runs, either PersentA (plain vertex buffer) or PersentB
-        /// (vertex buffer plus index buffer). The constructor sets it and every Load method
-        /// overwrites it, so the last call decides how the object is drawn.
+        /// Holds the draw path that Present runs, either PresentVertices (plain vertex buffer) or
+        /// PresentIndexed (vertex buffer plus index buffer). The constructor sets it and every Load
+        /// method overwrites it, so the last call decides how the object is drawn.
         /// </summary>
-        private Action PersentX;
+        private Action present;
 
         public override void Present()
         {
             // Runs whichever draw path was chosen last, so the object must have been given buffers
             // by a Load method before this is called.
-            PersentX();
+            present();
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace XnaCanvas
         /// 内容
         /// drawprimitive
         /// </summary>
-        void PersentA()
+        void PresentVertices()
         {
 
             // カメラアクション
@@ -77,7 +77,7 @@ namespace XnaCanvas
         /// 内容
         /// drawindexprimitive
         /// </summary>
-        void PersentB()
+        void PresentIndexed()
         {
 
             // カメラアクション
@@ -122,12 +122,12 @@ namespace XnaCanvas
             // 表示メードを変更
             if (IsIndexPersent)
             {
-                // This choice only lasts until a Load method that assigns PersentX is called.
-                PersentX = PersentB;
+                // This choice only lasts until a Load method that assigns present is called.
+                present = PresentIndexed;
             }
             else
             {
-                PersentX = PersentA;
+                present = PresentVertices;
             }
 
         }
@@ -139,7 +139,7 @@ namespace XnaCanvas
         public void LoadCircleBorder(float radius = 1, int count = 32)
         {
             ClearBuffer();
-            PersentX = PersentA;
+            present = PresentVertices;
 
             for (int i = 0; i < count; i++)
             {
@@ -168,7 +168,7 @@ namespace XnaCanvas
         public void LoadCircleBorderByIndex(float radius = 1, int count = 32)
         {
             ClearBuffer();
-            PersentX = PersentB;
+            present = PresentIndexed;
 
             for (int i = 0; i < count; i++)
             {
@@ -198,7 +198,7 @@ namespace XnaCanvas
         public void LoadCircle(float radius = 1, int count = 32)
         {
             ClearBuffer();
-            PersentX = PersentA;
+            present = PresentVertices;
 
             for (int i = 0; i < count; i++)
             {
@@ -230,7 +230,7 @@ namespace XnaCanvas
         public void LoadCircleByIndex(float radius = 1, int count = 32)
         {
             ClearBuffer();
-            PersentX = PersentB;
+            present = PresentIndexed;
 
             for (int i = 0; i < count; i++)
             {
@@ -259,7 +259,7 @@ namespace XnaCanvas
         public void LoadEllipseBorder(float smallRadius = 0.8f, float bigRadius = 1.5f, int count = 32)
         {
             ClearBuffer();
-            PersentX = PersentA;
+            present = PresentVertices;
 
             for (int i = 0; i < count; i++)
             {
@@ -285,7 +285,7 @@ namespace XnaCanvas
         public void LoadEllipseBorderByIndex(float smallRadius = 0.8f, float bigRadius = 1.5f, int count = 32)
         {
             ClearBuffer();
-            PersentX = PersentB;
+            present = PresentIndexed;
 
             for (int i = 0; i < count; i++)
             {
@@ -310,7 +310,7 @@ namespace XnaCanvas
         public void LoadEllipse(float smallRadius = 0.8f, float bigRadius = 1.5f, int count = 32)
         {
             ClearBuffer();
-            PersentX = PersentA;
+            present = PresentVertices;
             for (int i = 0; i < count; i++)
             {
                 float a1 = i * (float)Math.PI * 2 / count;
@@ -334,7 +334,7 @@ namespace XnaCanvas
         public void LoadEllipseByIndex(float smallRadius = 0.8f, float bigRadius = 1.5f, int count = 32)
         {
             ClearBuffer();
-            PersentX = PersentB;
+            present = PresentIndexed;
             for (int i = 0; i < count; i++)
             {
                 float a1 = i * (float)Math.PI * 2 / count;
@@ -362,7 +362,7 @@ namespace XnaCanvas
         public void LoadRectangleBorder(float width = 1, float height = 1)
         {
             ClearBuffer();
-            PersentX = PersentA;
+            present = PresentVertices;
 
             // The rectangle is centred on the origin. For example width = 2 gives X = ±1.
             Vector2 v1 = new Vector2(width / 2, height / 2);
@@ -392,7 +392,7 @@ namespace XnaCanvas
         public void LoadRectangleBorderByIndex(float width = 1, float height = 1)
         {
             ClearBuffer();
-            PersentX = PersentB;
+            present = PresentIndexed;
 
             Vector2 v1 = new Vector2(width / 2, height / 2);
             Vector2 v2 = new Vector2(-width / 2, height / 2);
@@ -425,7 +425,7 @@ namespace XnaCanvas
         public void LoadRectangle(float width = 1, float height = 1)
         {
             ClearBuffer();
-            PersentX = PersentA;
+            present = PresentVertices;
 
             Vector2 v1 = new Vector2(width / 2, height / 2);
             Vector2 v2 = new Vector2(-width / 2, height / 2);
@@ -452,7 +452,7 @@ namespace XnaCanvas
         public void LoadRectangleByIndex(float width = 1, float height = 1)
         {
             ClearBuffer();
-            PersentX = PersentB;
+            present = PresentIndexed;
 
             Vector2 v1 = new Vector2(width / 2, height / 2);
             Vector2 v2 = new Vector2(-width / 2, height / 2);
@@ -485,7 +485,7 @@ namespace XnaCanvas
         public void LoadPolygonBorder(float radius = 1, int sideCount = 5)
         {
             ClearBuffer();
-            PersentX = PersentA;
+            present = PresentVertices;
 
             for (int i = 0; i < sideCount; i++)
             {
@@ -514,7 +514,7 @@ namespace XnaCanvas
         public void LoadPolygonBorderByIndex(float radius = 1, int sideCount = 5)
         {
             ClearBuffer();
-            PersentX = PersentB;
+            present = PresentIndexed;
 
             for (int i = 0; i < sideCount; i++)
             {
@@ -542,7 +542,7 @@ namespace XnaCanvas
         public void LoadPolygon(float radius = 1, int sideCount = 5)
         {
             ClearBuffer();
-            PersentX = PersentA;
+            present = PresentVertices;
 
             for (int i = 0; i < sideCount; i++)
             {
@@ -572,7 +572,7 @@ namespace XnaCanvas
         public void LoadPolygonByIndex(float radius = 1, int sideCount = 5)
         {
             ClearBuffer();
-            PersentX = PersentB;
+            present = PresentIndexed;
 
             for (int i = 0; i < sideCount; i++)
             {
@@ -601,7 +601,7 @@ namespace XnaCanvas
         public void LoadTrangleBorder(Vector2 a, Vector2 b, Vector2 c)
         {
             ClearBuffer();
-            PersentX = PersentA;
+            present = PresentVertices;
 
             // The three pairs are a-b, b-c and c-a, so each edge is one line.
             this.AddVertex(a);
@@ -623,7 +623,7 @@ namespace XnaCanvas
         public void LoadTrangleBorderByIndex(Vector2 a, Vector2 b, Vector2 c)
         {
             ClearBuffer();
-            PersentX = PersentB;
+            present = PresentIndexed;
 
             this.AddVertex(a);
             this.AddVertex(b);
@@ -650,7 +650,7 @@ namespace XnaCanvas
         public void LoadTrangle(Vector2 a, Vector2 b, Vector2 c)
         {
             ClearBuffer();
-            PersentX = PersentA;
+            present = PresentVertices;
 
             // The vertices are used in the order they are given, so swapping b and c reverses the
             // winding.
@@ -669,7 +669,7 @@ namespace XnaCanvas
         public void LoadLine(Vector2 a, Vector2 b)
         {
             ClearBuffer();
-            PersentX = PersentA;
+            present = PresentVertices;
 
             // A single pair of vertices makes one line segment.
             this.AddVertex(a);

@@ -18,7 +18,7 @@ namespace XnaCanvas
         protected internal List<VertexPositionNormalColor> vertices;
         protected List<ushort> indices;
         protected int primitiveCountType = 3, primitiveCount = 0;
-        PrimitiveType primitivTypemy;
+        PrimitiveType primitiveType;
         internal XSence xsence;
         /// <summary>
         /// 是否是动态的顶点数据
@@ -37,12 +37,12 @@ namespace XnaCanvas
         {
             get
             {
-                return primitivTypemy;
+                return primitiveType;
             }
 
             set
             {
-                primitivTypemy = value;
+                primitiveType = value;
                 // Any other primitive type leaves the divisor from before; unset, the type is
                 // TriangleList, whose divisor is 3.
                 switch (value)
