@@ -1376,107 +1376,107 @@ namespace Evbezo.Timeline
         {
             // i is the element index and idx is the property index within that element, 0 to 8.
             // For example, i=2 and idx=4 gives slot 22.
-            int x = i * 9+idx;
+            int slot = i * 9+idx;
             // Unnamed elements get a positional name such as "p0". A named element whose Name
             // happens to equal "p3" would share a group name with the fourth unnamed one.
             var name = string.IsNullOrEmpty(fes[i].Name) ? string.Format("p{0}", i) : fes[i].Name;
             // groupIndex is the short key from PpMapping for this property path. groupIdx is its
             // position within the element's group.
-            exs[x] = new Entityx() { groupName = name ,groupIndex= PpMapping(transformPath),groupIdx=idx};
-            exs[x].Valued = 0;
-            Storyboard.SetTargetProperty(exs[x].Da, new PropertyPath(transformPath));
-            Storyboard.SetTarget(exs[x].Da, fes[i]);
-            exs[x].SetArgument(tla);
-            sb.Children.Add(exs[x]);
+            exs[slot] = new Entityx() { groupName = name ,groupIndex= PpMapping(transformPath),groupIdx=idx};
+            exs[slot].Valued = 0;
+            Storyboard.SetTargetProperty(exs[slot].Da, new PropertyPath(transformPath));
+            Storyboard.SetTarget(exs[slot].Da, fes[i]);
+            exs[slot].SetArgument(tla);
+            sb.Children.Add(exs[slot]);
         } 
        static void SetEntityxProjection(ref TlArgument tla, FrameworkElement[] fes, Storyboard sb, Entityx[] exs, string projectionPath, int i,int idx)
         {
             // i is the element index and idx runs from 0 to 11. For example, i=1 and idx=11 gives
             // slot 23.
-            int x = i * 12+idx;
+            int slot = i * 12+idx;
             var name = string.IsNullOrEmpty(fes[i].Name) ? string.Format("p{0}", i) : fes[i].Name;
-            exs[x] = new Entityx() { groupName =name,groupIndex= PpMapping(projectionPath), groupIdx = idx };
-            exs[x].Valued = 0;
-            Storyboard.SetTargetProperty(exs[x].Da, new PropertyPath(projectionPath));
-            Storyboard.SetTarget(exs[x].Da, fes[i]);
-            exs[x].SetArgument(tla);
-            sb.Children.Add(exs[x]);
+            exs[slot] = new Entityx() { groupName =name,groupIndex= PpMapping(projectionPath), groupIdx = idx };
+            exs[slot].Valued = 0;
+            Storyboard.SetTargetProperty(exs[slot].Da, new PropertyPath(projectionPath));
+            Storyboard.SetTarget(exs[slot].Da, fes[i]);
+            exs[slot].SetArgument(tla);
+            sb.Children.Add(exs[slot]);
         }
         /// <summary>
         /// Maps a full property path to a short key. Any path not listed falls through to
         /// string.Empty, so a new path constant must also be added here, or its Entityx gets an
         /// empty groupIndex.
         /// </summary>
-        static string PpMapping(string x)
+        static string PpMapping(string path)
         {
-            string xx=string.Empty;
-            switch (x)
+            string key=string.Empty;
+            switch (path)
             {
                 case "(FrameworkElement.RenderTransform).(CompositeTransform.TranslateX)":
-                    xx = "ctx";
+                    key = "ctx";
                     break;
                 case "(FrameworkElement.RenderTransform).(CompositeTransform.TranslateY)":
-                     xx = "cty";
+                     key = "cty";
                     break;
                 case "(FrameworkElement.RenderTransform).(CompositeTransform.SkewX)":
-                    xx = "ctskx";
+                    key = "ctskx";
                     break;
                 case "(FrameworkElement.RenderTransform).(CompositeTransform.SkewY)":
-                   xx = "ctsky";
+                   key = "ctsky";
                     break;
                 case "(FrameworkElement.RenderTransform).(CompositeTransform.ScaleX)":
-                    xx = "ctscx";
+                    key = "ctscx";
                     break;
                 case "(FrameworkElement.RenderTransform).(CompositeTransform.ScaleY)":
-                    xx = "ctscy";
+                    key = "ctscy";
                     break;
                 case "(FrameworkElement.RenderTransform).(CompositeTransform.Rotation)":
-                     xx = "ctr";
+                     key = "ctr";
                     break;
                 case "(FrameworkElement.RenderTransform).(CompositeTransform.CenterX)":
-                    xx = "ctcx";
+                    key = "ctcx";
                     break;
                 case "(FrameworkElement.RenderTransform).(CompositeTransform.CenterY)":
-                     xx = "ctcy";
+                     key = "ctcy";
                     break;
                 case "(FrameworkElement.Projection).(PlaneProjection.CenterOfRotationX)":
-                     xx = "ppcrx";
+                     key = "ppcrx";
                     break;
                 case "(FrameworkElement.Projection).(PlaneProjection.CenterOfRotationY)":
-                     xx = "ppcry";
+                     key = "ppcry";
                     break;
                 case "(FrameworkElement.Projection).(PlaneProjection.CenterOfRotationZ)":
-                    xx = "ppcrz";
+                    key = "ppcrz";
                     break;
                 case "(FrameworkElement.Projection).(PlaneProjection.GlobalOffsetX)":
-                     xx = "ppgx";
+                     key = "ppgx";
                     break;
                 case "(FrameworkElement.Projection).(PlaneProjection.GlobalOffsetY)":
-                     xx = "ppgy";
+                     key = "ppgy";
                     break;
                 case "(FrameworkElement.Projection).(PlaneProjection.GlobalOffsetZ)":
-                     xx = "ppgz";
+                     key = "ppgz";
                     break;
                 case "(FrameworkElement.Projection).(PlaneProjection.LocalOffsetX)":
-                    xx = "pplx";
+                    key = "pplx";
                     break;
                 case "(FrameworkElement.Projection).(PlaneProjection.LocalOffsetY)":
-                     xx = "pply";
+                     key = "pply";
                     break;
                 case "(FrameworkElement.Projection).(PlaneProjection.LocalOffsetZ)":
-                     xx = "pplz";
+                     key = "pplz";
                     break;
                 case "(FrameworkElement.Projection).(PlaneProjection.RotationX)":
-                     xx = "pprx";
+                     key = "pprx";
                     break;
                 case "(FrameworkElement.Projection).(PlaneProjection.RotationY)":
-                    xx = "ppry";
+                    key = "ppry";
                     break;
                 case "(FrameworkElement.Projection).(PlaneProjection.RotationZ)":
-                     xx = "pprz";
+                     key = "pprz";
                     break;
             }
-            return xx;
+            return key;
         }
     }
 }
